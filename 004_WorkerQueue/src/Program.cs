@@ -1,0 +1,33 @@
+namespace Worker.Queue
+{
+    using System;
+    using System.Threading;
+    using global::Queue;
+    using Core;
+
+    class Program
+    {
+        static void Main(string[] args)
+        {
+			using(QueueAccess queue = new QueueAccess("tcp://127.0.0.1:" + 50000, AccessType.Receive))
+			{
+				Console.WriteLine("I'M ALIVE!!");
+				while(true)
+				{
+					string message = queue.ReadNext();
+					
+					if(!string.IsNullOrWhiteSpace(message))
+                    {
+                        Console.WriteLine("nom nom nom");
+                        if(string.Compare(message, Messages.NewCandidateWorkMessage) == 0)
+						{
+							using(TermExtractor.ServiceClient service = new TermExtractor.ServiceClient())
+								service.Process();
+						}
+                    }
+                    Thread.Sleep(1000 * 2);
+				}
+			}
+        }
+    }
+}
