@@ -226,5 +226,51 @@ namespace ZeroMQ
 		public static extern int zmq_poll (
 			[In, Out] zmq_pollitem_t [] items,
 			int nitems, int timeout);
+
+		public enum ZmqSocketType
+		{
+			Push = ZMQ_PUSH,
+			Rep = ZMQ_REP
+		}
+
+		public enum ZmqSocketOption
+		{
+			HighWatermark = ZMQ_HWM,
+			Swap = ZMQ_SWAP,
+			Affinity = ZMQ_AFFINITY,
+			Identity = ZMQ_IDENTITY,
+			Subscribe = ZMQ_SUBSCRIBE,
+			Unsubscribe = ZMQ_UNSUBSCRIBE,
+			MulticastRate = ZMQ_RATE,
+			RecoverySeconds = ZMQ_RECOVERY_IVL,
+			MulticastLoopback = ZMQ_MCAST_LOOP,
+			SendBufferSize = ZMQ_SNDBUF,
+			ReceiveBufferSize = ZMQ_RCVBUF,
+			ReceiveMore = ZMQ_RCVMORE,
+			FileDescriptor = ZMQ_FD,
+			EventState = ZMQ_EVENTS,
+			Type = ZMQ_TYPE,
+			Linger = ZMQ_LINGER,
+			ReconnectInterval = ZMQ_RECONNECT_IVL,
+			ReconnectIntervalMax = ZMQ_RECONNECT_IVL_MAX,
+			RecoveryInterval = ZMQ_RECOVERY_IVL_MSEC,
+			MessageBacklog = ZMQ_BACKLOG
+		}
+
+		public enum ZmqSendRecvOptions
+		{
+			NoBlock = ZMQ_NOBLOCK,
+			SendMore = ZMQ_SNDMORE
+		}
+
+		public enum zmq_Error
+		{
+			EAGAIN = Interop.EAGAIN
+		}
+
+		public enum zmq_PollEvents
+		{
+			ZMQ_POLLIN = Interop.ZMQ_POLLIN
+		}
 	}
 }

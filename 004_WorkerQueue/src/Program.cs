@@ -9,7 +9,7 @@ namespace Worker.Queue
     {
         static void Main(string[] args)
         {
-			using(QueueAccess queue = new QueueAccess("tcp://127.0.0.1:" + 50000, AccessType.Receive))
+			using(QueueAccess queue = new QueueAccess("tcp://127.0.0.1:" + 50000, AccessType.Receiver))
 			{
 				Console.WriteLine("I'M ALIVE!!");
 				while(true)
