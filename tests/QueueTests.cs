@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Core.Exceptions;
 using Queue;
 using Xunit;
@@ -13,6 +14,18 @@ namespace Tests
             var sender = new QueueAccess();
             var error = Assert.Throws<InvalidPropertyException>(() => sender.ReadNext());
             Assert.Equal("AccessType", error.PropertyName);
+        }
+
+        [Fact]
+        public void SenderReachesReceiver()
+        {
+            using (var receiver = new QueueAccess("tcp://127.0.0.1:50100", AccessType.Receiver))
+            {
+                var read = Task.Run(() => receiver.ReadNext());
+                new QueueAccess("tcp://127.0.0.1:50100", AccessType.Sender).Send("hello");
+                Assert.True(read.Wait(5000));
+                Assert.Equal("hello", read.Result);
+            }
         }
     }
 }
