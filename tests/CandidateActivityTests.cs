@@ -14,7 +14,6 @@ namespace Tests
     /// The candidate activities run by WorkflowInvoker against the CandidateService stand-in, hosted
     /// at the address of 003's client endpoint, which this assembly's config is.
     /// </summary>
-    [Collection("CandidateService")]
     public class CandidateActivityTests
     {
         internal const string Endpoint = "BasicHttpBinding_ICV";
