@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Core.Exceptions;
 using Queue;
@@ -8,6 +9,12 @@ namespace Tests
 {
     public class QueueTests
     {
+        static QueueTests()
+        {
+            // the queue's sockets must not be the last ones: see ZeroMQTests
+            RuntimeHelpers.RunClassConstructor(typeof(ZeroMQTests).TypeHandle);
+        }
+
         [Fact]
         public void WrongSideThrowsInvalidPropertyExceptionNamingAccessType()
         {
