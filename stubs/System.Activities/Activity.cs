@@ -8,6 +8,7 @@
  * builds, so a .g.xaml body can hold no InArgument<T> or expression of its own.
  */
 using System.Collections.Generic;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("System.ServiceModel.Activities")]
@@ -37,9 +38,10 @@ namespace System.Activities
             foreach (var name in PropertyReferences)
             {
                 var owner = scope;
-                while (owner.Activity.GetType().GetProperty(name) == null)
+                PropertyInfo source;
+                while ((source = owner.Activity.GetType().GetProperty(name)) == null)
                     owner = owner.Scope;
-                GetType().GetProperty(name).SetValue(this, owner.Activity.GetType().GetProperty(name).GetValue(owner.Activity, null), null);
+                GetType().GetProperty(name).SetValue(this, source.GetValue(owner.Activity, null), null);
             }
             var context = new CodeActivityContext(this, scope, inputs);
             Perform(context);

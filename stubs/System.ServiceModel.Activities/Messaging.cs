@@ -10,6 +10,7 @@
 using System.Activities;
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.ServiceModel.Channels;
@@ -84,15 +85,19 @@ namespace System.ServiceModel.Activities
             foreach (var configured in bindings.ConfiguredBindings.Where(b => b.Name == endpoint.BindingConfiguration))
                 configured.ApplyConfiguration(binding);
 
-            var parameters = new List<KeyValuePair<string, Argument>>();
-            var values = new List<object>();
-            foreach (var name in ((SendParametersContent)Content).Parameters.Keys)
+            var contractNamespace = XName.Get(ServiceContractName).NamespaceName;
+            var body = new MemoryStream();
+            using (var writer = XmlDictionaryWriter.CreateTextWriter(body))
             {
-                Argument argument;
-                values.Add(context.Find(name, out argument).Values[argument]);
-                parameters.Add(new KeyValuePair<string, Argument>(name, argument));
+                writer.WriteStartElement(OperationName, contractNamespace);
+                foreach (var name in ((SendParametersContent)Content).Parameters.Keys)
+                {
+                    Argument argument;
+                    var value = context.Find(name, out argument).Values[argument];
+                    new DataContractSerializer(argument.ArgumentType, name, contractNamespace).WriteObject(writer, value);
+                }
+                writer.WriteEndElement();
             }
-            var body = new ParametersWriter(OperationName, XName.Get(ServiceContractName).NamespaceName, parameters, values);
 
             var factory = binding.BuildChannelFactory<IRequestChannel>();
             factory.Open();
@@ -100,39 +105,14 @@ namespace System.ServiceModel.Activities
             {
                 var channel = factory.CreateChannel(new EndpointAddress(endpoint.Address));
                 channel.Open();
-                var reply = channel.Request(Message.CreateMessage(binding.MessageVersion, Action, body));
+                var reply = channel.Request(Message.CreateMessage(binding.MessageVersion, Action,
+                    XmlDictionaryReader.CreateTextReader(body.ToArray(), XmlDictionaryReaderQuotas.Max)));
                 context.Properties[this] = reply.CreateBufferedCopy(int.MaxValue).CreateMessage();
                 channel.Close();
             }
             finally
             {
                 factory.Close();
-            }
-        }
-
-        private sealed class ParametersWriter : BodyWriter
-        {
-            private readonly string wrapperName;
-            private readonly string wrapperNamespace;
-            private readonly List<KeyValuePair<string, Argument>> parameters;
-            private readonly List<object> values;
-
-            public ParametersWriter(string wrapperName, string wrapperNamespace, List<KeyValuePair<string, Argument>> parameters, List<object> values)
-                : base(true)
-            {
-                this.wrapperName = wrapperName;
-                this.wrapperNamespace = wrapperNamespace;
-                this.parameters = parameters;
-                this.values = values;
-            }
-
-            protected override void OnWriteBodyContents(XmlDictionaryWriter writer)
-            {
-                writer.WriteStartElement(wrapperName, wrapperNamespace);
-                for (int i = 0; i < parameters.Count; i++)
-                    new DataContractSerializer(parameters[i].Value.ArgumentType, parameters[i].Key, wrapperNamespace)
-                        .WriteObject(writer, values[i]);
-                writer.WriteEndElement();
             }
         }
     }
