@@ -107,6 +107,7 @@ namespace Tests
             using (var dealer = new ZmqExtendedRequestSocket())
             {
                 dealer.Identity = new byte[] { 7, 7 };
+                Assert.Equal(new byte[] { 7, 7 }, dealer.Identity);
                 router.Bind("inproc://router");
                 dealer.Connect("inproc://router");
 
@@ -120,6 +121,19 @@ namespace Tests
                 router.Send(identity, false, true);
                 router.Send("answer");
                 Assert.Equal("answer", Next(dealer.Receive));
+            }
+        }
+
+        [Fact]
+        public void IntegerOptionsReadBackWithTheirNativeSizes()
+        {
+            using (var push = new ZmqPushSocket())
+            {
+                push.Linger = -1;
+                Assert.Equal(-1, push.Linger);
+                push.HighWatermark = 5;
+                Assert.Equal(5, push.HighWatermark);
+                Assert.Equal(Interop.ZMQ_PUSH, push.Type);
             }
         }
 

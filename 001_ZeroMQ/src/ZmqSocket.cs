@@ -122,21 +122,25 @@ namespace ZeroMQ
       // Obtain data as a byte array from socket
       IntPtr value = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int64)));
       // The native call takes the option length through a pointer, so a pointer-sized slot is
-      // allocated for it next to the 8-byte value slot.
+      // allocated for it next to the 8-byte value slot. It holds the slot's size on the way in and
+      // the size of the value written on the way out.
       IntPtr length = Marshal.AllocHGlobal(IntPtr.Size);
+      Marshal.WriteIntPtr(length, new IntPtr(Marshal.SizeOf(typeof(Int64))));
 
       // A nonzero return is a native failure; the error number and its text from zmq_strerror go
       // into the exception.
       if(Interop.zmq_getsockopt(Socket, option, value, length) != 0)
       {
         Marshal.FreeHGlobal(value);
+        Marshal.FreeHGlobal(length);
 
         throw new ZmqException(Interop.zmq_errno(), Marshal.PtrToStringAnsi(Interop.zmq_strerror(Interop.zmq_errno())));
       }
 
-      // Eight bytes are always read as Int64, whatever the option, so every integer property and
-      // the boolean properties built on them go through this one path.
-      Int64 result = Marshal.ReadInt64(value);
+      // An int option such as the type or linger comes back as 4 bytes and is widened, so -1 stays
+      // -1; the others are read as Int64. Every integer property and the boolean properties built
+      // on them go through this one path.
+      Int64 result = Marshal.ReadIntPtr(length).ToInt32() == Marshal.SizeOf(typeof(Int32)) ? Marshal.ReadInt32(value) : Marshal.ReadInt64(value);
 
       Marshal.FreeHGlobal(value);
       Marshal.FreeHGlobal(length);
@@ -149,17 +153,21 @@ namespace ZeroMQ
     /// </summary>
     /// <param name="option">The option id to set.</param>
     /// <param name="value">The value to assign for this option.</param>
-    protected void SetIntSocketOpt(Int32 option, Int64 value)
+    /// <param name="size">The option's native size: 8 bytes, or 4 for an int option.</param>
+    protected void SetIntSocketOpt(Int32 option, Int64 value, Int32 size = sizeof(Int64))
     {
-      // The value is written into an 8-byte unmanaged block, and that same size is passed as the
-      // option length.
+      // The value is written into an unmanaged block of the option's size, and that same size is
+      // passed as the option length.
       IntPtr pointer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(Int64)));
 
-      Marshal.WriteInt64(pointer, value);
+      if(size == sizeof(Int32))
+        Marshal.WriteInt32(pointer, (Int32)value);
+      else
+        Marshal.WriteInt64(pointer, value);
 
       // A nonzero return means the native library rejected the option or value; the block is
       // released before the exception leaves.
-      if(Interop.zmq_setsockopt(Socket, option, pointer, Marshal.SizeOf(typeof(Int64))) != 0)
+      if(Interop.zmq_setsockopt(Socket, option, pointer, size) != 0)
       {
         Marshal.FreeHGlobal(pointer);
 
@@ -179,10 +187,12 @@ namespace ZeroMQ
       // report its real length.
       IntPtr array = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * 4000);
       IntPtr length = Marshal.AllocHGlobal(IntPtr.Size);
+      Marshal.WriteIntPtr(length, new IntPtr(4000));
 
       if(Interop.zmq_getsockopt(Socket, option, array, length) != 0)
       {
         Marshal.FreeHGlobal(array);
+        Marshal.FreeHGlobal(length);
 
         throw new ZmqException(Interop.zmq_errno(), Marshal.PtrToStringAnsi(Interop.zmq_strerror(Interop.zmq_errno())));
       }
@@ -381,12 +391,16 @@ namespace ZeroMQ
       {
         // A pointer-sized buffer is used here, and the result is read back as IntPtr rather than
         // Int64, so the handle width matches the platform.
+        // The slot starts at zero, as the native side may write only a 4-byte int into it.
         IntPtr result = Marshal.AllocHGlobal(IntPtr.Size);
+        Marshal.WriteIntPtr(result, IntPtr.Zero);
         IntPtr length = Marshal.AllocHGlobal(IntPtr.Size);
+        Marshal.WriteIntPtr(length, new IntPtr(IntPtr.Size));
 
         if(Interop.zmq_getsockopt(Socket, (int)Interop.ZmqSocketOption.FileDescriptor, result, length) != 0)
         {
           Marshal.FreeHGlobal(result);
+          Marshal.FreeHGlobal(length);
 
           throw new ZmqException(Interop.zmq_errno(), Marshal.PtrToStringAnsi(Interop.zmq_strerror(Interop.zmq_errno())));
         }
@@ -430,7 +444,7 @@ namespace ZeroMQ
       // The value is passed to the native option unchanged, so zero, negative and positive periods
       // keep their native meanings.
       get { return GetIntSocketOpt((int)Interop.ZmqSocketOption.Linger); }
-      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.Linger, value); }
+      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.Linger, value, sizeof(Int32)); }
     }
 
     /// <summary>
@@ -439,7 +453,7 @@ namespace ZeroMQ
     public Int64 ReconnectInterval
     {
       get { return GetIntSocketOpt((int)Interop.ZmqSocketOption.ReconnectInterval); }
-      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.ReconnectInterval, value); }
+      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.ReconnectInterval, value, sizeof(Int32)); }
     }
 
     /// <summary>
@@ -448,7 +462,7 @@ namespace ZeroMQ
     public Int64 ReconnectIntervalMax
     {
       get { return GetIntSocketOpt((int)Interop.ZmqSocketOption.ReconnectIntervalMax); }
-      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.ReconnectIntervalMax, value); }
+      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.ReconnectIntervalMax, value, sizeof(Int32)); }
     }
 
     /// <summary>
@@ -466,7 +480,7 @@ namespace ZeroMQ
     public Int64 MessageBacklog
     {
       get { return GetIntSocketOpt((int)Interop.ZmqSocketOption.MessageBacklog); }
-      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.MessageBacklog, value); }
+      set { SetIntSocketOpt((int)Interop.ZmqSocketOption.MessageBacklog, value, sizeof(Int32)); }
     }
 
     #endregion
@@ -632,12 +646,7 @@ namespace ZeroMQ
 
       // If zmq_msg_init_data() fails during zero-copy it will not deallocate the data buffer.  An exception 
       // is thrown so the buffer must be freed or we have a memory leak
-      if(Interop.zmq_msg_init_data(message, pointer, data.Length, delegate(IntPtr d, IntPtr h)
-      {
-        //h = hint. We pass IntPtr.Zero as the hint below and don't use it here. 
-        //d = pointer to the memory buffer we allocated originally 
-        Marshal.FreeHGlobal(d);
-      }, IntPtr.Zero) != 0)
+      if(Interop.zmq_msg_init_data(message, pointer, data.Length, s_free_data, IntPtr.Zero) != 0)
       {
         // No native message was set up to own either block, so both are released here before the
         // exception leaves.
@@ -682,14 +691,16 @@ namespace ZeroMQ
       }
       else
       {
-        // Notify any subscribers of the event
-        if(OnSend != null)
+        // Notify any subscribers of the event; the handlers are read once, so a handler removed
+        // meanwhile does not leave the pool thread a null event.
+        ZmqSendEvent handlers = OnSend;
+        if(handlers != null)
         {
           // Handlers receive the caller's original byte array and multipart flag, not the native
           // message.
           WaitCallback on_send = delegate(object s)
           {
-            OnSend(data, multipart);
+            handlers(data, multipart);
           };
 
           // OnSend handlers run on a thread-pool thread and may run after Send has returned; an
@@ -879,6 +890,16 @@ namespace ZeroMQ
     /// terminates it; the constructor tests it to decide whether to rebuild the shared state.
     /// </summary>
     private static IntPtr s_context;
+    /// <summary>
+    /// Frees a sent message's buffer when ZeroMQ is done with it, which may be after Send has
+    /// returned; the static field keeps the delegate alive for native code.
+    /// </summary>
+    private static readonly Interop.zmq_free_fn s_free_data = delegate(IntPtr d, IntPtr h)
+    {
+      //h = hint. Send passes IntPtr.Zero as the hint and we don't use it here. 
+      //d = pointer to the memory buffer we allocated originally 
+      Marshal.FreeHGlobal(d);
+    };
     /// <summary>
     /// This caches the Version string for this instance.
     /// </summary>

@@ -7,9 +7,11 @@
  * - zmq_msg_t: the binding allocates IntPtr.Size + 32 bytes; libzmq 4 needs 64. The binding's
  *   block holds a pointer to a libzmq 4 message that the shim allocates.
  * - zmq_send/zmq_recv take a message and return 0 on success (libzmq 4: zmq_msg_send/zmq_msg_recv).
- * - socket options are set and read as 64-bit values. ZMQ_HWM sets the send and receive
- *   high-water marks, recovery seconds and ZMQ_RECOVERY_IVL_MSEC become libzmq 4's milliseconds,
- *   ZMQ_SWAP and ZMQ_MCAST_LOOP, which libzmq 4 lacks, are kept here.
+ * - socket options are set and read as 2.x has them: C ints for ZMQ_FD, ZMQ_EVENTS, ZMQ_TYPE,
+ *   ZMQ_LINGER, ZMQ_RECONNECT_IVL(_MAX) and ZMQ_BACKLOG, 64-bit values for the others but the
+ *   blobs; a size that differs, or a read buffer too small, fails with EINVAL. ZMQ_HWM sets the
+ *   send and receive high-water marks, recovery seconds and ZMQ_RECOVERY_IVL_MSEC become
+ *   libzmq 4's milliseconds, ZMQ_SWAP and ZMQ_MCAST_LOOP, which libzmq 4 lacks, are kept here.
  * - zmq_poll takes its timeout in microseconds and items laid out as Interop.zmq_pollitem_t.
  * - libzmq sockets are not thread-safe, while the binding polls every socket from its own thread:
  *   each call on a socket holds that socket's lock, and a blocking send or receive waits in short
@@ -45,7 +47,14 @@ typedef void (zmq_free_fn)(void *data, void *hint);
 #define ZMQ_UNSUBSCRIBE 7
 #define ZMQ_RECOVERY_IVL 9
 #define ZMQ_MCAST_LOOP 10
+#define ZMQ_FD 14
+#define ZMQ_EVENTS 15
+#define ZMQ_TYPE 16
+#define ZMQ_LINGER 17
+#define ZMQ_RECONNECT_IVL 18
+#define ZMQ_BACKLOG 19
 #define ZMQ_RECOVERY_IVL_MSEC 20
+#define ZMQ_RECONNECT_IVL_MAX 21
 #define ZMQ_NOBLOCK 1
 
 static struct {
@@ -223,6 +232,22 @@ static int get_int(shim_socket *s, int option, int64_t *value)
 	return rc;
 }
 
+/* The size of an integer option's value in 2.x. */
+static size_t option_size(int option)
+{
+	switch (option) {
+	case ZMQ_FD:
+	case ZMQ_EVENTS:
+	case ZMQ_TYPE:
+	case ZMQ_LINGER:
+	case ZMQ_RECONNECT_IVL:
+	case ZMQ_BACKLOG:
+	case ZMQ_RECONNECT_IVL_MAX:
+		return sizeof(int);
+	}
+	return sizeof(int64_t);
+}
+
 static int setsockopt_locked(shim_socket *s, int option, const void *optval, int optvallen)
 {
 	int64_t value;
@@ -232,14 +257,11 @@ static int setsockopt_locked(shim_socket *s, int option, const void *optval, int
 	case ZMQ_UNSUBSCRIBE:
 		return Z4.setsockopt(s->socket, option, optval, (size_t)optvallen);
 	}
-	if (optvallen == sizeof(int64_t))
-		value = *(const int64_t *)optval;
-	else if (optvallen == sizeof(int))
-		value = *(const int *)optval;
-	else {
+	if ((size_t)optvallen != option_size(option)) {
 		errno = EINVAL;
 		return -1;
 	}
+	value = optvallen == sizeof(int) ? *(const int *)optval : *(const int64_t *)optval;
 	switch (option) {
 	case ZMQ_HWM:
 		return set_int(s, Z4_SNDHWM, value) || set_int(s, Z4_RCVHWM, value) ? -1 : 0;
@@ -266,14 +288,17 @@ int zmq_setsockopt(void *socket, int option, void *optval, int optvallen)
 	return LOCKED(s, setsockopt_locked(s, option, optval, optvallen));
 }
 
-/* The binding hands in no buffer size: integer options fill 8 bytes, the identity at most 255. */
+/* *optvallen is the buffer's size on the way in and the value's on the way out. */
 static int getsockopt_locked(shim_socket *s, int option, void *optval, size_t *optvallen)
 {
 	int64_t value = 0;
-	int rc = 0;
+	int v, rc = 0;
+	if (option != ZMQ_IDENTITY && *optvallen < option_size(option)) {
+		errno = EINVAL;
+		return -1;
+	}
 	switch (option) {
 	case ZMQ_IDENTITY:
-		*optvallen = 255;
 		return Z4.getsockopt(s->socket, option, optval, optvallen);
 	case ZMQ_HWM:
 		rc = get_int(s, Z4_SNDHWM, &value);
@@ -299,8 +324,9 @@ static int getsockopt_locked(shim_socket *s, int option, void *optval, size_t *o
 		rc = get_int(s, option, &value);
 	}
 	if (rc == 0) {
-		memcpy(optval, &value, sizeof value);
-		*optvallen = sizeof value;
+		v = (int)value;
+		*optvallen = option_size(option);
+		memcpy(optval, *optvallen == sizeof v ? (void *)&v : (void *)&value, *optvallen);
 	}
 	return rc;
 }
