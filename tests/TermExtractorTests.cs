@@ -56,14 +56,25 @@ namespace Tests
             var worker = AppDomain.CurrentDomain.BaseDirectory.Replace(Path.Combine("tests", "bin"), Path.Combine("004_WorkerQueue", "bin"));
             using (OpenCandidateService())
             using (var termExtractor = new ServiceHost(typeof(Service)))
+            using (var called = new ManualResetEvent(false))
             {
-                termExtractor.Open();
                 Create("Ann", new byte[] { 1 });
-                var program = Process.Start(new ProcessStartInfo("mono", Path.Combine(worker, "Worker.Queue.exe")) { UseShellExecute = false });
+                var program = Process.Start(new ProcessStartInfo("mono", Path.Combine(worker, "Worker.Queue.exe")) { UseShellExecute = false, RedirectStandardOutput = true });
+                program.OutputDataReceived += (sender, line) => { if (line.Data == "nom nom nom") called.Set(); };
+                program.BeginOutputReadLine();
                 try
                 {
-                    // a message sent before the worker listens is lost, so it is sent again until the candidate is vetted
+                    // a message sent before the worker listens is lost, so it is sent again until the worker takes one;
+                    // the TermExtractor service is not open yet, and the worker outlives that refused call
                     var queue = new QueueAccess();
+                    for (int i = 0; i < 10 && !called.WaitOne(0); i++)
+                    {
+                        queue.Send(Messages.NewCandidateWorkMessage);
+                        called.WaitOne(2500);
+                    }
+                    Thread.Sleep(2000);
+                    termExtractor.Open();
+                    // then until the candidate is vetted
                     for (int i = 0; i < 10 && !Retrieve(1).Vetted; i++)
                     {
                         queue.Send(Messages.NewCandidateWorkMessage);

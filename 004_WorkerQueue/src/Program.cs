@@ -1,6 +1,7 @@
 namespace Worker.Queue
 {
     using System;
+    using System.ServiceModel;
     using System.Threading;
     using global::Queue;
     using Core;
@@ -22,7 +23,15 @@ namespace Worker.Queue
                         if(string.Compare(message, Messages.NewCandidateWorkMessage) == 0)
 						{
 							using(TermExtractor.ServiceClient service = new TermExtractor.ServiceClient())
-								service.Process();
+							{
+								// A call that fails is told and aborted, so that Dispose does not hide it and the worker reads on.
+								try { service.Process(); }
+								catch(Exception e) when (e is CommunicationException || e is TimeoutException)
+								{
+									service.Abort();
+									Console.WriteLine(e.Message);
+								}
+							}
 						}
                     }
                     Thread.Sleep(1000 * 2);
