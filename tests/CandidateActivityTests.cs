@@ -12,7 +12,7 @@ namespace Tests
 {
     /// <summary>
     /// The candidate activities run by WorkflowInvoker against the CandidateService stand-in, hosted
-    /// at the address of 003's client endpoint, which this assembly's config is.
+    /// at the address of Web.Worker.TermExtractor's client endpoint, which this assembly's config is.
     /// </summary>
     public class CandidateActivityTests
     {

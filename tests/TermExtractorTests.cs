@@ -53,7 +53,7 @@ namespace Tests
         [Fact]
         public void WorkerVetsANewCandidateThroughTheTermExtractorService()
         {
-            var worker = AppDomain.CurrentDomain.BaseDirectory.Replace(Path.Combine("tests", "bin"), Path.Combine("004_WorkerQueue", "bin"));
+            var worker = AppDomain.CurrentDomain.BaseDirectory.Replace(Path.Combine("tests", "bin"), Path.Combine("Worker.Queue", "bin"));
             using (OpenCandidateService())
             using (var termExtractor = new ServiceHost(typeof(Service)))
             using (var called = new ManualResetEvent(false))

@@ -1,5 +1,5 @@
 // Queue example: sends its arguments, as one message, through QueueAccess as a Sender on
-// tcp://127.0.0.1:50000, where the worker (004) reads it.
+// tcp://127.0.0.1:50000, where the worker (Worker.Queue) reads it.
 using Queue;
 
 namespace Examples

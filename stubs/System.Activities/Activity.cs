@@ -1,10 +1,10 @@
 /*
  * Stand-in for Workflow Foundation 4's System.Activities runtime, which neither Mono nor NuGet has:
- * only what 003's activities and their .g.xaml bodies use, named as WF4 names it. An activity's
- * arguments are its public Argument properties; WorkflowInvoker runs an activity at once on the
- * calling thread, each activity in a context that holds its argument values, inside the context
- * of the activity around it, whose arguments the activities of a body read and write by name:
- * Mono's XAML resolves no generic type by name in the schema context that _XamlStaticHelper
+ * only what Web.Worker.TermExtractor's activities and their .g.xaml bodies use, named as WF4 names
+ * it. An activity's arguments are its public Argument properties; WorkflowInvoker runs an activity
+ * at once on the calling thread, each activity in a context that holds its argument values, inside
+ * the context of the activity around it, whose arguments the activities of a body read and write by
+ * name: Mono's XAML resolves no generic type by name in the schema context that _XamlStaticHelper
  * builds, so a .g.xaml body can hold no InArgument<T> or expression of its own.
  */
 using System.Collections.Generic;

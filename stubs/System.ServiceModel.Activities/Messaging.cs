@@ -1,11 +1,12 @@
 /*
  * Stand-in for Workflow Foundation 4's messaging activities (System.ServiceModel.Activities), which
- * neither Mono nor NuGet has: only what the .g.xaml bodies of 003's activities use. Send sends a
- * request over WCF through a client endpoint of the application's configuration, and ReceiveReply
- * reads the reply to it. Their parameters content is the body of a wrapped message: an element
- * named as the operation, in the contract's namespace, holding one element a parameter. A .g.xaml
- * body can hold no InArgument<T> (see the System.Activities stand-in), so each parameter is a key
- * whose argument is left null: its value is the argument of that name of the activity around it.
+ * neither Mono nor NuGet has: only what the .g.xaml bodies of Web.Worker.TermExtractor's activities
+ * use. Send sends a request over WCF through a client endpoint of the application's configuration,
+ * and ReceiveReply reads the reply to it. Their parameters content is the body of a wrapped
+ * message: an element named as the operation, in the contract's namespace, holding one element a
+ * parameter. A .g.xaml body can hold no InArgument<T> (see the System.Activities stand-in), so each
+ * parameter is a key whose argument is left null: its value is the argument of that name of the
+ * activity around it.
  */
 using System.Activities;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 /*
- * Stand-in for libzmq 2.x: a shim that offers the 2.x entry points that 001_ZeroMQ/src/Interop.cs
+ * Stand-in for libzmq 2.x: a shim that offers the 2.x entry points that ZeroMQ/src/Interop.cs
  * declares through DllImport("libzmq") and hands the work on to Debian's libzmq 4 (libzmq.so.5),
  * taken with dlopen/dlsym so that these 2.x names don't collide with libzmq 4's.
  *
