@@ -181,7 +181,7 @@ namespace ZeroMQ
     /// Internal method that returns the value of a specified option of type byte[].
     /// </summary>
     /// <returns>The current value of the setting for this socket.</returns>
-    protected byte[] GetByteScoketOpt(Int32 option)
+    protected byte[] GetByteSocketOpt(Int32 option)
     {
       // The first read uses a 4000-byte buffer so the native call has room for the value and can
       // report its real length.
@@ -307,7 +307,7 @@ namespace ZeroMQ
     {
       // Identity is read through the byte-option path, which returns exactly as many bytes as the
       // native library reports.
-      get { return GetByteScoketOpt((int)Interop.ZmqSocketOption.Identity); }
+      get { return GetByteSocketOpt((int)Interop.ZmqSocketOption.Identity); }
       set
       {
         // Lengths up to 255 pass and 256 throws before any native call. A null value throws
