@@ -22,7 +22,7 @@ namespace Tests
 
         delegate bool TryReceive(out string data, bool nonblocking);
 
-        // Waits up to five seconds for a message, so a broken job fails instead of hanging.
+        // Waits up to five seconds for a message, so a broken exchange fails instead of hanging.
         static string Next(TryReceive receive)
         {
             string data;
@@ -159,7 +159,7 @@ namespace Tests
             using (var push = new ZmqPushSocket())
             {
                 var error = Assert.Throws<ZmqException>(() => push.Bind("no-transport"));
-                Assert.Equal(22, error.ErrNo);
+                Assert.Equal(Interop.EINVAL, error.ErrNo);
                 Assert.Equal("Invalid argument", error.Message);
             }
         }

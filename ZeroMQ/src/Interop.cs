@@ -125,7 +125,7 @@ namespace ZeroMQ
                [Obsolete, EditorBrowsable(EditorBrowsableState.Never)]
                public const int ZMQ_UPSTREAM = 7;
                [Obsolete, EditorBrowsable(EditorBrowsableState.Never)]
-               public const int ZMQ_DOWNSTREAM = 8; // 8
+               public const int ZMQ_DOWNSTREAM = 8;
 
                public const int ZMQ_PULL = 7;
                public const int ZMQ_PUSH = 8;
@@ -214,9 +214,9 @@ namespace ZeroMQ
 			public short revents;
 		}
 
-		public const int ZMQ_POLLIN = (short)1;
-		public const int ZMQ_POLLOUT = (short)2;
-		public const int ZMQ_POLLERR = (short)4;
+		public const int ZMQ_POLLIN = 1;
+		public const int ZMQ_POLLOUT = 2;
+		public const int ZMQ_POLLERR = 4;
 
 		/// <summary>
 		/// [In, Out] lets the revents that native code writes come back into the managed array.
