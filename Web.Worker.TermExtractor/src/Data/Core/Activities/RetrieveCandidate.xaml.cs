@@ -57,21 +57,21 @@ namespace Web.Worker.TermExtractor.Data.Core.Activities {
             }
             _contentLoaded = true;
                     string resourceName = this.FindResource();
-                    System.IO.Stream s = typeof(RetrieveCandidate).Assembly.GetManifestResourceStream(resourceName);
+                    System.IO.Stream stream = typeof(RetrieveCandidate).Assembly.GetManifestResourceStream(resourceName);
                     XmlReader xmlReader = null;
                     XamlReader xReader = null;
                     XamlObjectWriter xWriter = null;
                     try {
                         XamlSchemaContext context = XamlStaticHelperNamespace._XamlStaticHelper.SchemaContext;
-                        xmlReader = XmlReader.Create(s);
-                        XamlXmlReaderSettings settings0 = new XamlXmlReaderSettings();
-                        settings0.LocalAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-                        settings0.AllowProtectedMembersOnRoot = true;
-                        xReader = new XamlXmlReader(xmlReader, context, settings0);
-                        XamlObjectWriterSettings settings1 = new XamlObjectWriterSettings();
-                        settings1.RootObjectInstance = this;
-                        settings1.AccessLevel = System.Xaml.Permissions.XamlAccessLevel.PrivateAccessTo(typeof(RetrieveCandidate));
-                        xWriter = new XamlObjectWriter(context, settings1);
+                        xmlReader = XmlReader.Create(stream);
+                        XamlXmlReaderSettings readerSettings = new XamlXmlReaderSettings();
+                        readerSettings.LocalAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+                        readerSettings.AllowProtectedMembersOnRoot = true;
+                        xReader = new XamlXmlReader(xmlReader, context, readerSettings);
+                        XamlObjectWriterSettings writerSettings = new XamlObjectWriterSettings();
+                        writerSettings.RootObjectInstance = this;
+                        writerSettings.AccessLevel = System.Xaml.Permissions.XamlAccessLevel.PrivateAccessTo(typeof(RetrieveCandidate));
+                        xWriter = new XamlObjectWriter(context, writerSettings);
                         XamlServices.Transform(xReader, xWriter);
                     }
                     finally {
